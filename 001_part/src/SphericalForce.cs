@@ -85,13 +85,8 @@ public class SphericalForce : MonoBehaviour
                 }
                 else
                 {
-                    // When one cloth is outside the range, this loop clears the acceleration of
-                    // every cloth in the array, including ones already pulled earlier in this
-                    // pass. A single cloth out of range therefore resets all the cloths that come
-                    // before it.
-                    for (int k = 0; k < Cloths.Length; k++)
-                        if (!(num < ForceRange))
-                            Cloths[k].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
+                    // A cloth outside the range is cleared; the others keep their pull.
+                    Cloths[j].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
 
                 }
             }
@@ -102,10 +97,7 @@ public class SphericalForce : MonoBehaviour
                 num = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
                 if (!(num > ForceRange))
                 {
-                    // The distance is measured from the emitter's world position, but the
-                    // direction uses its local position. The two only agree when the emitter has
-                    // no parent offset.
-                    Vector3 vector3 = transform.position - ParticleSystems[l].transform.localPosition;
+                    Vector3 vector3 = transform.position - ParticleSystems[l].transform.position;
                     vector3 = vector3.normalized;
                     // The velocity is replaced rather than added to, so every frame re-aims the
                     // emitted particles.
@@ -182,7 +174,7 @@ public class SphericalForce : MonoBehaviour
                     num = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
                     if (!(num > ForceRange))
                     {
-                        Vector3 vector3 = transform.position - ParticleSystems[l].transform.localPosition;
+                        Vector3 vector3 = transform.position - ParticleSystems[l].transform.position;
                         vector3 = vector3.normalized;
                         ParticleSystems[l].localVelocity = vector3 * ForceSpeed;
                     }
@@ -237,10 +229,7 @@ public class SphericalForce : MonoBehaviour
                     }
                     else
                     {
-                        if (num >= ForceRange)
-                            for (int k = 0; k < Cloths.Length; k++)
-                                if (!(num < ForceRange))
-                                    Cloths[k].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
+                        Cloths[j].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
                     }
                 }
 
@@ -250,7 +239,7 @@ public class SphericalForce : MonoBehaviour
                     num = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
                     if (!(num > ForceRange))
                     {
-                        Vector3 vector3 = transform.position - ParticleSystems[l].transform.localPosition;
+                        Vector3 vector3 = transform.position - ParticleSystems[l].transform.position;
                         vector3 = vector3.normalized;
                         ParticleSystems[l].localVelocity = vector3 * ForceSpeed;
                     }
@@ -319,9 +308,7 @@ public class SphericalForce : MonoBehaviour
                     }
                     else
                     {
-                        for (int k = 0; k < Cloths.Length; k++)
-                            if (!(num < ForceRange))
-                                Cloths[k].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
+                        Cloths[j].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
 
                     }
 
@@ -334,7 +321,7 @@ public class SphericalForce : MonoBehaviour
                     num = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
                     if (!(num > ForceRange))
                     {
-                        Vector3 vector3 = transform.position - ParticleSystems[l].transform.localPosition;
+                        Vector3 vector3 = transform.position - ParticleSystems[l].transform.position;
                         vector3 = vector3.normalized;
                         ParticleSystems[l].localVelocity = vector3 * ForceSpeed;
                     }

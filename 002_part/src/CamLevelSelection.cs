@@ -62,8 +62,8 @@ public class CamLevelSelection : MonoBehaviour {
 		switch(result) {
 		case MNDialogResult.YES:
 			
-			// YES starts a purchase of the SKU at index 2 of OBMENOInApps.allSkus.
-			GoogleIAB.purchaseProduct (OBMENOInApps.Instance.allSkus [2]);
+			// YES starts a purchase of the "Unlock All Levels" SKU, index 1 of OBMENOInApps.allSkus.
+			GoogleIAB.purchaseProduct (OBMENOInApps.Instance.allSkus [1]);
 			Debug.Log("Yes button pressed");
 			break;
 		case MNDialogResult.NO:

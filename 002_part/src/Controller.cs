@@ -494,14 +494,14 @@ public class Controller : MonoBehaviour
 					StartCountDown = 1;
 	 					print("close else");
 					 // Level names are compared as exact strings.
-					 if (Application.loadedLevelName=="level2")
+					 if (Application.loadedLevelName=="Level2")
 					{
 						GameObject.Find("MotorBoat").GetComponent<Animator>().enabled= true; 
   						GameObject.Find("MotorBoat").GetComponent<AudioSource>().Play();
 					}
 				
 				}
-				if (Application.loadedLevelName=="level3")
+				if (Application.loadedLevelName=="Level3")
 				{
 					GameObject.Find("para2").GetComponent<Animator>().enabled= true; 
 					GameObject.Find("para1").GetComponent<Animator>().enabled= true; 

@@ -41,6 +41,7 @@ public class FishGroupMovement : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {
+		CheckFishes();
     }
 		    
     void IniPosi()

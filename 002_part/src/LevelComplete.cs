@@ -152,6 +152,8 @@ public class LevelComplete : MonoBehaviour {
 		
 		// The level-complete ad is requested 0.2 s after the screen starts, in scaled time.
 		Invoke ("RequestToLoadAds", 0.2f);
+
+		EntryAnimation ();
 	}
 	
 	void EntryAnimation()

@@ -33,6 +33,8 @@ public class LevelFail : MonoBehaviour {
 
 		// Requested 0.2 s after start, in scaled time.
 		Invoke ("RequestToLoadAds", 0.2f);
+
+		EntryAnimation ();
 	}
 
 	void EntryAnimation()

@@ -88,6 +88,12 @@ public class OBMENOReadXML : OBMENOMoreGames
 	public static string ratingpop="false";
 	public static string startbutton="false";
 
+    void Start()
+    {
+        GetAdDetails();
+        StartCoroutine(LoadXmlAllinone());
+    }
+
 	/// <summary>
     /// to load the xml from the particular path, retrying once .. if fail it will read from the local resources folder
     /// </summary>

@@ -9,7 +9,7 @@ public static class SharkGameEnum {
 
 	public static string _inGameCash = "a";
 
-	public static string _islandUnlocked = "z";
+	public static string _islandUnlocked = "LevelsUnlocked";
 
 
 }

@@ -57,8 +57,7 @@ public Texture FillTexture;
 	}
 
 	void SetToDefaultTask(string levelName){
-		// Names are matched case-sensitively: "Level1" is capitalised, "level2" and "level3" are
-		// not. Any other name gets four "0" entries.
+		// Names are the scene names, matched case-sensitively. Any other name gets four "0" entries.
 		switch(levelName){
 		case "Level1":
 			TASK.Add("1");
@@ -66,13 +65,13 @@ public Texture FillTexture;
 			TASK.Add("1");
 			TASK.Add("1");
 			break;
-		case "level2":
+		case "Level2":
 			TASK.Add("0");
 			TASK.Add("0");
 			TASK.Add("1");
 			TASK.Add("1");
 			break;
-		case "level3":
+		case "Level3":
 			TASK.Add("0");
 			TASK.Add("0");
 			TASK.Add("0");
