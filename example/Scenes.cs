@@ -1,0 +1,213 @@
+// The host's part: builds in code the objects that Unity's scene files would hold (the scene files
+// are not here), and gives the input a player would. The example and the tests share these builders.
+using System.Reflection;
+using UnityEngine;
+
+public static class Scenes
+{
+	public static void RegisterAll()
+	{
+		for (int n = 1; n <= 5; n++) EngineHost.RegisterScene("Level" + n, LevelScene);
+		EngineHost.RegisterScene("LevelComplete", LevelCompleteScene);
+		EngineHost.RegisterScene("LevelFail", LevelFailScene);
+		EngineHost.RegisterScene("GameWin", GameWinScene);
+	}
+
+	// Goals (swimmers, empty boats, objects, balls) that fit each level's default tasks.
+	static readonly int[][] goals = { new[] { 0, 2, 0, 0 }, new[] { 1, 1, 0, 0 }, new[] { 1, 1, 1, 0 }, new[] { 1, 1, 1, 1 }, new[] { 1, 1, 1, 1 } };
+
+	public static void LevelScene()
+	{
+		string level = Application.loadedLevelName;
+		int number = int.Parse(level.Substring(5));
+		int[] goal = goals[number - 1];
+		Services();
+		Obj("Daylight Water");
+		Obj("BloodParticle").AddComponent<ParticleSystem>();
+
+		GameObject player = Obj("Player", null, "Player");
+		player.AddComponent<Animation>();
+		player.AddComponent<Rigidbody>();
+		player.AddComponent<Collider>();
+		Obj("Armature", player);
+		player.AddComponent<Controller>();
+
+		GameObject hud = Obj("HealthBarObjs");
+		Gui("HealthBarFill", .02f, .93f, hud);
+		Gui("HealthBarFrame", .02f, .93f, hud);
+		Gui("TimerIcon", .25f, .9f, hud);
+		GameObject controls = Obj("Controlls");
+		Gui("AttackButn", .85f, .05f, controls);
+		Gui("Navigation", .02f, .05f, controls);
+		Gui("NavigationBG", .02f, .05f, controls);
+		Gui("PauseHUD", .93f, .88f, controls);
+		Text("ScorePop", .5f, .4f);
+
+		if (level == "Level1")
+		{
+			GameObject help = Obj("HelpObjects");
+			Gui("HelpPopBG", .2f, .15f, help);
+			Gui("HelpPop", .3f, .3f, help);
+			Gui("HelpOk", .45f, .2f, help).gameObject.AddComponent<Animation>().enabled = false;
+			Gui("HelpClose", .75f, .75f, help);
+		}
+
+		GameObject taskPopUp = Obj("TaskObjs");
+		Gui("TaskPatch", .2f, .15f, taskPopUp);
+		Gui("TaskTitle", .25f, .5f, taskPopUp);
+		GUITexture taskOk = Gui("TaskClose", .45f, .3f, taskPopUp);
+		taskOk.gameObject.AddComponent<Animation>().enabled = false;
+		Gui("ClosePopUp", .75f, .65f, taskPopUp);
+		TaskPage taskPage = taskPopUp.AddComponent<TaskPage>();
+		Set(taskPage, "g_Btn_ok", taskOk.gameObject);
+		Set(taskPage, "g_pressOk", Obj("PressOk", taskPopUp));
+
+		GameObject panel = Obj("TaskPanel");
+		panel.transform.position = new Vector3(.3f, .99f, 0);
+		for (int i = 1; i <= 4; i++) Gui("GreenRing" + i, .1f * i, -.05f, panel);
+		TaskInGamePage taskPanel = panel.AddComponent<TaskInGamePage>();
+		taskPanel.g_Btn_Arrow = Gui("TaskArrow", .3f, .9f).gameObject;
+		Set(taskPanel, "g_Arrow", new[] { new Texture2D(64, 64), new Texture2D(64, 64) });
+
+		GameManager manager = Obj("GameManager").AddComponent<GameManager>();
+		manager.CurrentLevel = number;
+		manager.UIGUIText = new GUIText[8];
+		for (int i = 0; i < 8; i++) manager.UIGUIText[i] = Text("TaskCount" + i, .1f * (i % 4 + 1), i < 4 ? .95f : .4f, i < 4 ? panel : taskPopUp);
+		manager.NextButton = Gui("NextButton", .45f, .6f);
+		manager.obmenoFade = Gui("ObmenoFade", 0, 0);
+		manager.tutorialText = Gui("TutorialText", .4f, .5f);
+
+		TaskHandler tasks = Obj("TaskHandler").AddComponent<TaskHandler>();
+		tasks.FillTexture = new Texture2D(64, 64);
+		tasks.mTime = 120;
+		tasks.mFrist = goal[0]; tasks.mSecond = goal[1]; tasks.mThird = goal[2]; tasks.mFourth = goal[3];
+		Obj("TimeManager").AddComponent<TimeManager>();
+
+		PauseGame pause = Obj("PauseGame").AddComponent<PauseGame>();
+		pause.Title = Gui("PauseTitle", .43f, .7f);
+		pause.PauseBoard = Gui("PauseBoard", .2f, .15f);
+		pause.Resume = Gui("Resume", .35f, .45f);
+		pause.Restart = Gui("Restart", .45f, .45f);
+		pause.HomePause = Gui("HomePause", .55f, .45f);
+
+		Obj("Swimmer", null, "EnemyMale").AddComponent<Enemy>().gameObject.AddComponent<Collider>();
+		foreach (string tag in new[] { "Objects", "Ball", "EmptyBoat", "EmptyBoat" })
+			Obj(tag, null, tag).AddComponent<Rigidbody>();
+		if (level == "Level2")
+		{
+			GameObject boat = Obj("MotorBoat", null, "MotorBoat");
+			boat.AddComponent<Animator>().enabled = false;
+			boat.AddComponent<AudioSource>().clip = new AudioClip { name = "MotorBoat", length = 5 };
+			boat.AddComponent<Rigidbody>();
+		}
+		if (level == "Level3")
+			foreach (string name in new[] { "para1", "para2" }) Obj(name).AddComponent<Animator>().enabled = false;
+	}
+
+	public static void LevelCompleteScene()
+	{
+		Services();
+		LevelComplete screen = Obj("LevelComplete").AddComponent<LevelComplete>();
+		screen.cameraRef01 = Obj("CameraRef").transform;
+		screen.Board = Gui("Board", .2f, .15f);
+		screen.Title = Gui("Title", .32f, .6f);
+		screen.LBoard = Gui("LBoard", .05f, .85f);
+		screen.Achieve = Gui("Achieve", .15f, .85f);
+		screen.Home = Gui("Home", .24f, -.5f);
+		screen.Replay = Gui("Replay", .34f, -.5f);
+		screen.NextButton = Gui("Next", .455f, -.5f);
+		screen.MGames = Gui("MoreGames", .58f, -.5f);
+		screen.Share = Gui("Share", .68f, -.5f);
+		screen.RateMe_Faded = Gui("RateFaded", 0, 0);
+		screen.RateMe_Faded.color = new Color(0, 0, 0, 0);
+		screen.RateMe_Popup = Gui("RatePopup", .2f, -1.5f);
+		screen.RateMe_Yes = Gui("RateYes", .3f, -1.5f);
+		screen.RateMe_No = Gui("RateNo", .6f, -1.5f);
+		screen.ScoreText = Text("Score", 1.2f, .55f);
+		screen.BonusScore = Text("Bonus", 1.2f, .5f);
+		screen.TotalScore = Text("Total", 1.2f, .45f);
+	}
+
+	public static void LevelFailScene()
+	{
+		Services();
+		LevelFail screen = Obj("LevelFail").AddComponent<LevelFail>();
+		screen.cameraRef01 = Obj("CameraRef").transform;
+		screen.Board = Gui("Board", .2f, .15f);
+		screen.Title = Gui("Title", .38f, .7f);
+		screen.Home = Gui("Home", .26f, -.5f);
+		screen.RetryButton = Gui("Retry", .42f, -.5f);
+		screen.Mgames = Gui("MoreGames", .66f, -.5f);
+	}
+
+	public static void GameWinScene()
+	{
+		Services();
+		GameWin screen = Obj("GameWin").AddComponent<GameWin>();
+		screen.cameraRef01 = Obj("CameraRef").transform;
+		foreach (string name in new[] { "Board", "Title" }) Set(screen, name, Gui(name, .2f, .15f));
+		foreach (string name in new[] { "Home", "Share", "MGames" }) Set(screen, name, Gui(name, .45f, -.5f));
+	}
+
+	// What every scene of the game holds: the camera, the GameHandler and the service plugins.
+	static void Services()
+	{
+		Obj("Main Camera", null, "MainCamera").AddComponent<Camera>();
+		Obj("GameHandler").AddComponent<GameHandler>();
+		Obj("AdsManager").AddComponent<OBMENOAdsManager>();
+		Obj("Analytics").AddComponent<Analytics>();
+		Obj("InApps").AddComponent<OBMENOInApps>().allSkus = new[] { "sku.remove_ads", "sku.all_levels", "sku.all_sharks" };
+	}
+
+	public static GameObject Obj(string name, GameObject parent = null, string tag = null)
+	{
+		GameObject g = new GameObject(name);
+		if (parent != null) g.transform.parent = parent.transform;
+		if (tag != null) g.tag = tag;
+		return g;
+	}
+
+	// A GUI texture at a viewport point, with 64 x 64 art until a script sizes it.
+	public static GUITexture Gui(string name, float x, float y, GameObject parent = null)
+	{
+		GUITexture t = Obj(name, parent).AddComponent<GUITexture>();
+		t.transform.position = new Vector3(x, y, 0);
+		t.texture = new Texture2D(64, 64);
+		t.pixelInset = new Rect(0, 0, 64, 64);
+		return t;
+	}
+
+	public static GUIText Text(string name, float x, float y, GameObject parent = null)
+	{
+		GUIText t = Obj(name, parent).AddComponent<GUIText>();
+		t.transform.position = new Vector3(x, y, 0);
+		return t;
+	}
+
+	// Sets a serialized field as the inspector does, private ones included.
+	public static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	// A press and release of the left button (or a finger) at a screen point: two frames.
+	public static void Click(Vector2 point)
+	{
+		EngineHost.MousePosition = point;
+		EngineHost.MouseHeld[0] = true;
+		EngineHost.Frame();
+		EngineHost.MouseHeld[0] = false;
+		EngineHost.Frame();
+	}
+	public static void Click(GUITexture button)
+	{
+		Rect r = button.GetScreenRect();
+		Click(new Vector2(r.x + r.width / 2, r.y + r.height / 2));
+	}
+
+	// A physics contact as Unity would deliver it: a Collision for OnCollision*, else the other's Collider.
+	public static void Contact(GameObject receiver, string message, GameObject other)
+	{
+		receiver.SendMessage(message, message.StartsWith("OnCollision") ? (object)new Collision(other) : other.GetComponent<Collider>());
+	}
+}
