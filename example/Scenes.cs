@@ -13,14 +13,17 @@ public static class Scenes
 		EngineHost.RegisterScene("GameWin", GameWinScene);
 	}
 
-	// Goals (swimmers, empty boats, objects, balls) that fit each level's default tasks.
-	static readonly int[][] goals = { new[] { 0, 2, 0, 0 }, new[] { 1, 1, 0, 0 }, new[] { 1, 1, 1, 0 }, new[] { 1, 1, 1, 1 }, new[] { 1, 1, 1, 1 } };
+	// Goals (swimmers, empty boats, objects, balls) that fit the default tasks of Level1..Level3,
+	// then of any other level.
+	static readonly int[][] goals = { new[] { 0, 2, 0, 0 }, new[] { 1, 1, 0, 0 }, new[] { 1, 1, 1, 0 }, new[] { 1, 1, 1, 1 } };
 
+	// A level scene; its number is the inspector's GameManager.CurrentLevel.
 	public static void LevelScene()
 	{
 		string level = Application.loadedLevelName;
-		int number = int.Parse(level.Substring(5));
-		int[] goal = goals[number - 1];
+		int number;
+		int.TryParse(level.Substring(System.Math.Min(5, level.Length)), out number);
+		int[] goal = goals[System.Math.Min(System.Math.Max(number, 1), 4) - 1];
 		Services();
 		Obj("Daylight Water");
 		Obj("BloodParticle").AddComponent<ParticleSystem>();
@@ -167,11 +170,13 @@ public static class Scenes
 		return g;
 	}
 
-	// A GUI texture at a viewport point, with 64 x 64 art until a script sizes it.
+	// A GUI texture at a viewport point, sized by its pixel inset alone (scale 0), with 64 x 64 art
+	// until a script sizes it.
 	public static GUITexture Gui(string name, float x, float y, GameObject parent = null)
 	{
 		GUITexture t = Obj(name, parent).AddComponent<GUITexture>();
 		t.transform.position = new Vector3(x, y, 0);
+		t.transform.localScale = new Vector3(0, 0, 1);
 		t.texture = new Texture2D(64, 64);
 		t.pixelInset = new Rect(0, 0, 64, 64);
 		return t;

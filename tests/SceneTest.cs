@@ -9,5 +9,21 @@ public abstract class SceneTest
 	protected SceneTest()
 	{
 		EngineHost.Reset();
+		Scenes.RegisterAll();
 	}
+
+	protected static GameObject Find(string name) { return GameObject.Find(name); }
+	protected static void Run(float seconds) { EngineHost.RunFor(seconds); }
+	protected static void Click(string button) { Scenes.Click(Find(button).guiTexture); }
+
+	// A level after the tutorial, its task pop-up closed by the player: play is running.
+	protected static GameObject PlayLevel(string level)
+	{
+		PlayerPrefs.SetInt("tutorialIndex", 1);
+		EngineHost.LoadScene(level);
+		Run(0.6f);
+		Click("TaskClose");
+		return Find("Player");
+	}
+	protected static void Hit(GameObject player, GameObject target) { Scenes.Contact(player, "OnCollisionEnter", target); }
 }

@@ -60,7 +60,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -110,7 +109,6 @@ namespace UnityEngine
 		{
 			return SelfAndChildren(true).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
 		}
-		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 		public T[] GetComponentsInChildren<T>() { return SelfAndChildren(true).SelectMany(g => g.components.OfType<T>()).ToArray(); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
@@ -144,10 +142,8 @@ namespace UnityEngine
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 
-		public Component GetComponent(System.Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
 		public GUITexture guiTexture { get { return owner.guiTexture; } }

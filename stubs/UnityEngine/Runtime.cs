@@ -246,8 +246,8 @@ namespace UnityEngine
 	public class AddComponentMenu : System.Attribute { public AddComponentMenu(string menuName) { } }
 
 	public enum KeyCode { Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 	public enum Space { World, Self }
-	public enum ScreenOrientation { Unknown, Portrait, LandscapeLeft = 3 }
+	public enum ScreenOrientation { LandscapeLeft = 3 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 }
