@@ -11,6 +11,9 @@ public static class Scenes
 		EngineHost.RegisterScene("LevelComplete", LevelCompleteScene);
 		EngineHost.RegisterScene("LevelFail", LevelFailScene);
 		EngineHost.RegisterScene("GameWin", GameWinScene);
+		EngineHost.RegisterScene("LevelSelection", LevelSelectionScene);
+		EngineHost.RegisterScene("LoadingScene", () => { Services(); Obj("LoadingPage").AddComponent<LoadingPage>(); });
+		EngineHost.RegisterScene("MenuPage", MenuPageScene);
 	}
 
 	// Goals (swimmers, empty boats, objects, balls) that fit the default tasks of Level1..Level3,
@@ -152,14 +155,55 @@ public static class Scenes
 		foreach (string name in new[] { "Home", "Share", "MGames" }) Set(screen, name, Gui(name, .45f, -.5f));
 	}
 
-	// What every scene of the game holds: the camera, the GameHandler and the service plugins.
-	static void Services()
+	// The island map: the camera turns between five islands, each with a collider for taps.
+	public static void LevelSelectionScene()
 	{
-		Obj("Main Camera", null, "MainCamera").AddComponent<Camera>();
+		CamLevelSelection select = Services().AddComponent<CamLevelSelection>();
+		float[] yaw = { 0, 73, 145, 217.5f, 289.5f };
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject island = Obj("Level_" + (i + 1));
+			island.AddComponent<Collider>();
+			island.transform.position = Quaternion.Euler(0, yaw[i], 0) * new Vector3(0, 0, 50);
+			island.transform.localScale = new Vector3(10, 10, 10);
+		}
+		select._levelSelectUI = Obj("LevelSelectUI").AddComponent<UIparent>();
+		select._levelSelectUI.transform.position = new Vector3(.5f, -.5f, 0);
+		select._levelSelectUI._inPosition = new Vector3(.5f, .5f, 0);
+		select._lock = Gui("Lock", .45f, .5f);
+		select.UnlkAllLevels = Gui("UnlockAllLevels", .8f, .1f).gameObject;
+	}
+
+	public static void MenuPageScene()
+	{
+		CameraEffect cameraPath = Services().AddComponent<CameraEffect>();
+		cameraPath._initialPosi = Obj("HomePoint").transform;
+		cameraPath._storePosi = Obj("StorePoint").transform;
+		cameraPath._storePosi.position = new Vector3(20, 0, 0);
+		cameraPath._themePosi = Obj("ThemePoint").transform;
+		cameraPath._themePosi.position = new Vector3(-20, 0, 0);
+		Obj("MenuHandler").AddComponent<MenuHandler>();
+		PopUpHandler popUps = Obj("PopUps").AddComponent<PopUpHandler>();
+		popUps.RateUsPopUp = Obj("RateUsPopUp");
+		popUps.UnlockSharksPopUp = Obj("UnlockSharksPopUp");
+		SharkAnimMenu shark = Obj("MenuShark").AddComponent<SharkAnimMenu>();
+		shark._iniPosi = Obj("SwimStart").transform;
+		shark._endPosi = Obj("SwimEnd").transform;
+		shark._endPosi.position = new Vector3(10, 0, 0);
+		shark._speed = 5;
+		Obj("Rotator").AddComponent<RotateHandler>().rSpeed = 1;
+	}
+
+	// What every scene of the game holds: the camera, the GameHandler and the service plugins.
+	static GameObject Services()
+	{
+		GameObject camera = Obj("Main Camera", null, "MainCamera");
+		camera.AddComponent<Camera>();
 		Obj("GameHandler").AddComponent<GameHandler>();
 		Obj("AdsManager").AddComponent<OBMENOAdsManager>();
 		Obj("Analytics").AddComponent<Analytics>();
 		Obj("InApps").AddComponent<OBMENOInApps>().allSkus = new[] { "sku.remove_ads", "sku.all_levels", "sku.all_sharks" };
+		return camera;
 	}
 
 	public static GameObject Obj(string name, GameObject parent = null, string tag = null)
