@@ -14,6 +14,7 @@ public static class Scenes
 		EngineHost.RegisterScene("LevelSelection", LevelSelectionScene);
 		EngineHost.RegisterScene("LoadingScene", () => { Services(); Obj("LoadingPage").AddComponent<LoadingPage>(); });
 		EngineHost.RegisterScene("MenuPage", MenuPageScene);
+		EngineHost.RegisterScene("UnderWater", UnderWaterScene);
 	}
 
 	// Goals (swimmers, empty boats, objects, balls) that fit the default tasks of Level1..Level3,
@@ -192,6 +193,75 @@ public static class Scenes
 		shark._endPosi.position = new Vector3(10, 0, 0);
 		shark._speed = 5;
 		Obj("Rotator").AddComponent<RotateHandler>().rSpeed = 1;
+	}
+
+	// The endless underwater mode: the shark with its mouth and ground sensors, the hunger HUD, a
+	// fish group patrolling ahead of it, and the camera rig.
+	public static void UnderWaterScene()
+	{
+		Services();
+		GameObject shark = Obj("Shark", null, "Player");
+		shark.AddComponent<Collider>();
+		SharkController controller = shark.AddComponent<SharkController>();
+		controller._bloodEffect = Obj("Blood").AddComponent<ParticleSystem>();
+		Obj("Mouth", shark).AddComponent<EatFishEffect>()._sharkCall = controller;
+		Obj("GroundSensor", shark).AddComponent<GroundDetection>()._sharkScript = controller;
+		Obj("CamLookAt", shark);
+
+		GameManagerUW manager = Obj("GameManagerUW").AddComponent<GameManagerUW>();
+		manager._sharkPlayer = shark;
+		manager._sharkBody = Obj("SharkBody", shark);
+		manager._sharkBody.AddComponent<Renderer>();
+		manager._sharkTextures = new Texture[] { new Texture2D(1, 1), new Texture2D(2, 2), new Texture2D(3, 3), new Texture2D(4, 4), new Texture2D(5, 5) };
+		manager._playArea = Obj("PlayArea");
+		manager._scoreCount = Text("Score", .1f, .95f, manager._playArea);
+		manager._healthBar = Gui("HungerBar", .02f, .3f, manager._playArea);
+		manager.LifeBar = Gui("LifeBar", .02f, .3f, manager._playArea);
+		manager.scorePanel = Gui("ScorePanel", .05f, .93f, manager._playArea);
+		manager.JoystickBase = Gui("JoystickBase", .05f, .05f, manager._playArea);
+		manager._joystick = Gui("Joystick", .08f, .08f, manager._playArea);
+		manager._joystick.texture = new Texture2D(128, 128);
+		manager.LevelFinishedPage = Obj("LevelFinishedPage");
+		manager._HighestScore = Text("HighScore", .5f, .6f, manager.LevelFinishedPage);
+		manager._presentScore = Text("FinalScore", .5f, .5f, manager.LevelFinishedPage);
+		manager.LevelFinishedPage.SetActive(false);
+		manager._bubbleMenu = Obj("BubbleMenu");
+		manager._ray = Obj("Ray");
+		manager._bubbleMenu.transform.localScale = manager._ray.transform.localScale = Vector3.zero;
+		manager._eatingSound = Sound("EatingSound");
+		manager._BombSound = Sound("BombSound");
+
+		FishGroupMovement group = Obj("FishGroup").AddComponent<FishGroupMovement>();
+		group.gameObject.AddComponent<Collider>();
+		group.transform.position = new Vector3(0, 0, 30);
+		group._iniPosi = Obj("FishStart").transform;
+		group._iniPosi.position = group.transform.position;
+		group._endPosi = Obj("FishEnd").transform;
+		group._endPosi.position = new Vector3(20, 0, 30);
+		group._speed = 5;
+		group._playShark = shark;
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject fish = Obj("Fish" + i, group.gameObject, "SmallFish");
+			fish.transform.localPosition = new Vector3(i, 0, 0);
+			fish.AddComponent<SkinnedMeshRenderer>();
+			fish.AddComponent<Collider>();
+		}
+
+		AutoCam rig = Obj("CameraRig").AddComponent<AutoCam>();
+		rig.transform.position = new Vector3(0, 0, -10);
+		rig.croc1 = Obj("Croc1", shark);
+		rig.croc2 = Obj("Croc2", shark);
+		rig.croc3 = Obj("Croc3", shark);
+		rig.croc4 = Obj("Croc4", shark);
+		rig.croc5 = Obj("Croc5", shark);
+	}
+
+	static AudioSource Sound(string name)
+	{
+		AudioSource source = Obj(name).AddComponent<AudioSource>();
+		source.clip = new AudioClip { name = name, length = 1 };
+		return source;
 	}
 
 	// What every scene of the game holds: the camera, the GameHandler and the service plugins.

@@ -347,5 +347,6 @@ public class LevelTests : SceneTest
 		EngineHost.Frame();
 		Assert.Contains(EngineHost.Errors, e => e.StartsWith("FormatException"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Level"));
+		EngineHost.Errors.Clear();
 	}
 }

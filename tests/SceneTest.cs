@@ -4,13 +4,16 @@ using Xunit;
 // The engine stand-in is one global world, so tests run one at a time, each from a reset.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class SceneTest
+public abstract class SceneTest : System.IDisposable
 {
 	protected SceneTest()
 	{
 		EngineHost.Reset();
 		Scenes.RegisterAll();
 	}
+
+	// No script may log an error on a job's path.
+	public void Dispose() { Assert.Empty(EngineHost.Errors); }
 
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 	protected static void Run(float seconds) { EngineHost.RunFor(seconds); }
