@@ -15,6 +15,8 @@ public static class Scenes
 		EngineHost.RegisterScene("LoadingScene", () => { Services(); Obj("LoadingPage").AddComponent<LoadingPage>(); });
 		EngineHost.RegisterScene("MenuPage", MenuPageScene);
 		EngineHost.RegisterScene("UnderWater", UnderWaterScene);
+		EngineHost.RegisterScene("StartUp", StartUpScene);
+		EngineHost.RegisterResource("Prefabs/MenuAd", MenuAdPrefab);
 	}
 
 	// Goals (swimmers, empty boats, objects, balls) that fit the default tasks of Level1..Level3,
@@ -262,6 +264,29 @@ public static class Scenes
 		AudioSource source = Obj(name).AddComponent<AudioSource>();
 		source.clip = new AudioClip { name = name, length = 1 };
 		return source;
+	}
+
+	// The first scene: the ad config loader, under an orthographic camera for the full-screen ad.
+	public static void StartUpScene()
+	{
+		GameObject camera = Services();
+		camera.GetComponent<Camera>().orthographic = true;
+		camera.transform.position = new Vector3(0, 0, -10);
+		Obj("ReadXML").AddComponent<OBMENOReadXML>();
+	}
+
+	// The full-screen menu ad: a backdrop, then a close button in front of it, each with a collider.
+	static Object MenuAdPrefab()
+	{
+		GameObject ad = Obj("MenuAd"), backdrop = Obj("Backdrop", ad), button = Obj("CloseButton", ad);
+		foreach (GameObject part in new[] { backdrop, button })
+		{
+			part.AddComponent<Renderer>();
+			part.AddComponent<Collider>();
+		}
+		button.transform.position = new Vector3(0, 0, -1);
+		ad.AddComponent<MenuAdButtonHandler>()._closeButton = button.transform;
+		return ad;
 	}
 
 	// What every scene of the game holds: the camera, the GameHandler and the service plugins.

@@ -13,7 +13,7 @@ public abstract class SceneTest : System.IDisposable
 	}
 
 	// No script may log an error on a job's path.
-	public void Dispose() { Assert.Empty(EngineHost.Errors); }
+	public virtual void Dispose() { Assert.Empty(EngineHost.Errors); }
 
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 	protected static void Run(float seconds) { EngineHost.RunFor(seconds); }
