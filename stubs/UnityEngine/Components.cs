@@ -120,12 +120,16 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		const float fixedStep = 0.02f;
-		public Vector3 velocity;
+		public Vector3 velocity, angularVelocity;
 		public float mass = 1;
 
-		// A force acts for one fixed step of 0.02 s.
+		// A force acts for one fixed step of 0.02 s; off the body's position it also turns it (unit inertia).
 		public void AddForce(Vector3 force) { velocity += force / mass * fixedStep; }
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
+		public void AddForceAtPosition(Vector3 force, Vector3 position)
+		{
+			AddForce(force);
+			angularVelocity += Vector3.Cross(position - transform.position, force) / mass * fixedStep;
+		}
 	}
 
 	public class Collider : Component
