@@ -13,6 +13,15 @@ public class ResultTests : SceneTest
 		EngineHost.Frame();
 	}
 
+	// A button's press, then the 0.3 s its screen waits before it loads the scene.
+	static void Leave(string button, string scene)
+	{
+		Click(button);
+		Assert.NotEqual(scene, Application.loadedLevelName);
+		Run(.35f);
+		Assert.Equal(scene, Application.loadedLevelName);
+	}
+
 	[Fact]
 	public void LevelCompleteScoresSlidesInAsksTheAdAndRoutesItsButtons()
 	{
@@ -31,21 +40,16 @@ public class ResultTests : SceneTest
 		Click("Share");
 		Click("MoreGames");
 		Assert.Equal(new[] { "Share", "ShowMoreGames" }, OBMENOAdsManager.Requests.GetRange(1, 2));
-		Click("Next");
+		Leave("Next", "SharkSelection");
 		Assert.Equal(4, PlayerPrefs.GetInt("Level"));
 		Assert.Equal("Level4", GameHandler.Instance.loadLevelName);
 		Assert.True(LoadingPage.intoGame);
-		Run(.35f);
-		Assert.Equal("SharkSelection", Application.loadedLevelName);
 
 		foreach (var button in new[] { ("Replay", "SharkSelection"), ("Home", "MenuPage") })
 		{
 			Show("LevelComplete", 3);
 			Run(2);
-			Click(button.Item1);
-			Assert.Equal("LevelComplete", Application.loadedLevelName);
-			Run(.35f);
-			Assert.Equal(button.Item2, Application.loadedLevelName);
+			Leave(button.Item1, button.Item2);
 		}
 	}
 
@@ -63,9 +67,7 @@ public class ResultTests : SceneTest
 		Assert.Single(EngineHost.OpenedUrls);
 		Run(1);
 		Assert.Equal(-1.5f, Find("RateYes").transform.position.y, 3);
-		Click("Home");
-		Run(.35f);
-		Assert.Equal("MenuPage", Application.loadedLevelName);
+		Leave("Home", "MenuPage");
 
 		Show("LevelComplete", 5);
 		Run(2);
@@ -122,9 +124,7 @@ public class ResultTests : SceneTest
 		Assert.Equal(new Vector3(.42f, .41f, 1), Find("Retry").transform.position);
 		Click("MoreGames");
 		Assert.Contains("ShowMoreGames", OBMENOAdsManager.Requests);
-		Click("Retry");
-		Run(.35f);
-		Assert.Equal("SharkSelection", Application.loadedLevelName);
+		Leave("Retry", "SharkSelection");
 
 		EngineHost.LoadScene("LevelFail");
 		Object.Destroy(GameObject.Find("AdsManager"));
@@ -132,9 +132,7 @@ public class ResultTests : SceneTest
 		Run(2);
 		Assert.Empty(OBMENOAdsManager.Requests);
 		Assert.Empty(EngineHost.Errors);
-		Click("Home");
-		Run(.35f);
-		Assert.Equal("MenuPage", Application.loadedLevelName);
+		Leave("Home", "MenuPage");
 	}
 
 	[Fact]
@@ -146,8 +144,6 @@ public class ResultTests : SceneTest
 		Assert.Equal(new Vector3(.3f, .3f, 2), Find("Home").transform.position);
 		Click("MGames");
 		Assert.Contains("ShowMoreGames", OBMENOAdsManager.Requests);
-		Click("Home");
-		Run(.35f);
-		Assert.Equal("MenuPage", Application.loadedLevelName);
+		Leave("Home", "MenuPage");
 	}
 }

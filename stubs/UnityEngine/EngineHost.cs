@@ -24,7 +24,6 @@ namespace UnityEngine
 		internal static bool inFrame, buildingAsset;
 
 		// What the scripts leave for the host to read.
-		public static readonly List<string> Logs = new List<string>();
 		public static readonly List<string> Errors = new List<string>();
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static readonly List<string> Sounds = new List<string>();
@@ -59,7 +58,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in scene) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
-			foreach (List<string> list in new[] { Logs, Errors, OpenedUrls, Sounds }) list.Clear();
+			foreach (List<string> list in new[] { Errors, OpenedUrls, Sounds }) list.Clear();
 			scene.Clear(); pending.Clear(); doomed.Clear(); invokes.Clear(); coroutines.Clear();
 			sceneOrder.Clear(); scenes.Clear(); resourceBuilders.Clear(); resources.Clear(); WireSpheres.Clear();
 			KeysHeld.Clear(); Touches.Clear(); Axes.Clear(); System.Array.Clear(MouseHeld, 0, 3);
@@ -226,7 +225,6 @@ namespace UnityEngine
 			if (Time.frameCount <= co.frame) return false;
 			if (co.wait is WaitForSeconds) return Time.time >= co.resumeAt;
 			if (co.wait is WWW) return ((WWW)co.wait).isDone;
-			if (co.wait is Coroutine) return ((Coroutine)co.wait).done;
 			return true;
 		}
 		static void RunCoroutines()

@@ -133,7 +133,7 @@ namespace UnityEngine
 
 		public bool isDone { get { return task.IsCompleted; } }
 		public string error { get { task.Wait(); return _error; } }
-		public byte[] bytes { get { return task.Result ?? new byte[0]; } }
+		byte[] bytes { get { return task.Result ?? new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 		// A texture of the downloaded bytes, sized from a PNG header when there is one.
 		public Texture2D texture
@@ -147,15 +147,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -213,11 +211,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message)
-		{
-			System.Console.WriteLine(message);
-			EngineHost.Logs.Add(message == null ? "Null" : message.ToString());
-		}
+		public static void Log(object message) { System.Console.WriteLine(message); }
 		public static void LogError(object message)
 		{
 			System.Console.WriteLine("Error: " + message);
