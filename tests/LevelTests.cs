@@ -296,8 +296,7 @@ public class LevelTests : SceneTest
 	[Fact]
 	public void OneGameHandlerSurvivesAndTheFirstLaunchSeedsTheDefaults()
 	{
-		EngineHost.LoadScene("LevelFail");
-		EngineHost.Frame();
+		Visit("LevelFail");
 		GameHandler first = GameHandler.Instance;
 		Assert.Equal(new[] { 1, 1, 0, 1 }, new[] { "LevelsUnlocked", "Playtime", "UnderWater_Highscore", "IsPlayerPref" }.Select(PlayerPrefs.GetInt));
 		EngineHost.LoadScene("LevelComplete");
@@ -307,8 +306,7 @@ public class LevelTests : SceneTest
 		Assert.Equal(1, PlayerPrefs.GetInt("Playtime"));
 
 		Object.Destroy(first.gameObject);
-		EngineHost.LoadScene("LevelFail");
-		EngineHost.Frame();
+		Visit("LevelFail");
 		Assert.Equal(2, PlayerPrefs.GetInt("Playtime"));
 	}
 
@@ -317,8 +315,7 @@ public class LevelTests : SceneTest
 	{
 		foreach (var level in new[] { ("Level1", "1011"), ("Level2", "0011"), ("Level3", "0001"), ("Level5", "0000") })
 		{
-			EngineHost.LoadScene(level.Item1);
-			EngineHost.Frame();
+			Visit(level.Item1);
 			Assert.Equal(level.Item2, string.Concat(TaskHandler.Instance.TASK));
 		}
 		PlayerPrefs.SetInt("IsRandomTask", 1);
@@ -338,13 +335,11 @@ public class LevelTests : SceneTest
 	{
 		EngineHost.RegisterScene("Level12", Scenes.LevelScene);
 		EngineHost.RegisterScene("Bonus", Scenes.LevelScene);
-		EngineHost.LoadScene("Level12");
-		EngineHost.Frame();
+		Visit("Level12");
 		Assert.Equal(12, PlayerPrefs.GetInt("Level"));
 		Assert.Empty(EngineHost.Errors);
 		PlayerPrefs.SetInt("Level", 0);
-		EngineHost.LoadScene("Bonus");
-		EngineHost.Frame();
+		Visit("Bonus");
 		Assert.Contains(EngineHost.Errors, e => e.StartsWith("FormatException"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Level"));
 		EngineHost.Errors.Clear();

@@ -5,12 +5,6 @@ using Xunit;
 // Jobs 12-13: the level select and the home menu.
 public class MenuTests : SceneTest
 {
-	static void Visit(string scene)
-	{
-		EngineHost.LoadScene(scene);
-		EngineHost.Frame();
-	}
-
 	[Fact]
 	public void LevelSelectCountsVisitsAndOffersUnlockAllEveryThirdVisit()
 	{

@@ -9,8 +9,7 @@ public class ResultTests : SceneTest
 		PlayerPrefs.SetInt("Level", level);
 		PlayerPrefs.SetInt("LevelScore", 200);
 		PlayerPrefs.SetInt("TotalScore", 1000);
-		EngineHost.LoadScene(screen);
-		EngineHost.Frame();
+		Visit(screen);
 	}
 
 	// A button's press, then the 0.3 s its screen waits before it loads the scene.

@@ -17,6 +17,12 @@ public abstract class SceneTest : System.IDisposable
 
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 	protected static void Run(float seconds) { EngineHost.RunFor(seconds); }
+	// Loads a scene and plays its first frame (Awake, Start, one Update).
+	protected static void Visit(string scene)
+	{
+		EngineHost.LoadScene(scene);
+		EngineHost.Frame();
+	}
 	protected static void Click(string button) { Scenes.Click(Find(button).guiTexture); }
 
 	// A level after the tutorial, its task pop-up closed by the player: play is running.

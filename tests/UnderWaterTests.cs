@@ -7,8 +7,7 @@ public class UnderWaterTests : SceneTest
 {
 	static GameManagerUW Dive()
 	{
-		EngineHost.LoadScene("UnderWater");
-		EngineHost.Frame();
+		Visit("UnderWater");
 		return GameManagerUW.Instance;
 	}
 	static float Hunger() { return Find("HungerBar").guiTexture.pixelInset.height; }
