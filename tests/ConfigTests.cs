@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using UnityEngine;
@@ -59,8 +60,6 @@ public class ConfigTests : SceneTest
 		EngineHost.Frame();
 		EngineHost.Frame();
 		Assert.Equal("MenuPage", Application.loadedLevelName);
-		Assert.All(EngineHost.Errors, e => Assert.StartsWith("NullReferenceException", e));
-		EngineHost.Errors.Clear();
 	}
 
 	[Fact]
@@ -92,14 +91,20 @@ public class ConfigTests : SceneTest
 		Attr(doc, "g1", "st", "1_fileappodeal_fileadmob_1");
 		Attr(doc, "promo", "ratingpop", "true");
 		Attr(doc, "Promo", "code", "SPRING");
-		Attr(doc, "AdDelay", "seconds", "3");
+		Attr(doc, "AdDelay", "seconds", "2.5");
+		Attr(doc, "levelfailpopup", "third1linkto", "http://localhost:8089/failthird1");
 		Attr(doc, "mpad", "img2", new Uri(image).AbsoluteUri);
 		Attr(doc, "mpad", "linkto", "http://localhost:8089/market");
 		Serve(doc);
-		Start(() => Find("MenuAd(Clone)"));
+		// A device with a decimal comma reads the same config.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { Start(() => Find("MenuAd(Clone)")); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		Assert.Equal(new[] { "fileappodeal", "fileadmob", "true", "SPRING" }, new[] { reader.AppodealData, reader.AdmobXmlData, OBMENOReadXML.ratingpop, reader.PromoCode });
 		Assert.True(reader.IsMenuAdOn && reader.IsNoAdsButton);
-		Assert.Equal(3, AdIDs.AdDelayTime);
+		Assert.Equal(2.5f, AdIDs.AdDelayTime);
+		Assert.Equal("http://localhost:8089/failthird1", OBMENOReadXML.link6url);
 		Transform backdrop = Find("Backdrop").transform;
 		Assert.Equal(new Vector3(16, 10, 1), backdrop.localScale);
 		Assert.Equal(4, backdrop.GetComponent<Renderer>().material.mainTexture.width);

@@ -21,7 +21,7 @@ public class LevelTests : SceneTest
 		Assert.Same(TaskHandler.Instance.FillTexture, Find("GreenRing1").guiTexture.texture);
 		Assert.Equal(.5f, Find("GreenRing1").guiTexture.color.a, 3);
 		Assert.Equal("0 / 2", GameManager.Instance.UIGUIText[5].text);
-		Assert.Contains("ShowAd GAME_PLAY", OBMENOAdsManager.Requests);
+		Assert.Equal(new[] { "ShowAd GAME_PLAY" }, OBMENOAdsManager.Requests);
 		Assert.Same(Find("Player").transform, Find("MoveSplash(Clone)").transform.parent);
 		Assert.Null(Find("HelpObjects"));
 		Run(0.4f);
@@ -30,6 +30,7 @@ public class LevelTests : SceneTest
 
 		PlayerPrefs.SetInt("tutorialIndex", 1);
 		EngineHost.LoadScene("Level1");
+		Object.Destroy(Find("AdsManager"));
 		Run(0.6f);
 		Assert.Equal(new[] { "uniqueplay/LV1" }, Analytics.Hits);
 		Assert.NotNull(Find("TaskObjs"));
@@ -124,11 +125,13 @@ public class LevelTests : SceneTest
 		Assert.Equal("GameWin", Application.loadedLevelName);
 		Assert.Equal(40, PlayerPrefs.GetInt("LevelsUnlocked"));
 
+		PlayerPrefs.SetInt("LevelsUnlocked", 4);
 		GameObject last = PlayLevel("Level4");
 		foreach (string target in new[] { "Objects", "Ball", "EmptyBoat" }) Hit(last, GameObject.FindWithTag(target));
 		Scenes.Contact(Find("Swimmer"), "OnTriggerEnter", last);
 		Click("NextButton");
 		Assert.Equal("LevelComplete", Application.loadedLevelName);
+		Assert.Equal(5, PlayerPrefs.GetInt("LevelsUnlocked"));
 	}
 
 	[Fact]
@@ -138,7 +141,7 @@ public class LevelTests : SceneTest
 		GameObject bullet = new GameObject("Bullet") { tag = "Bullet" };
 		Hit(player, bullet);
 		Assert.Equal(95, Controller.Health);
-		Assert.Equal(2.12f * 95, Find("HealthBarFill").guiTexture.pixelInset.width, 3);
+		Assert.Equal(2.25f * 95, Find("HealthBarFill").guiTexture.pixelInset.width, 3);
 		Assert.False(bullet);
 		Assert.True(Find("BloodParticle").GetComponent<ParticleSystem>().isPlaying);
 

@@ -115,6 +115,7 @@ public class ResultTests : SceneTest
 	[Fact]
 	public void LevelFailSizesAndSlidesItsButtonsAsksTheAdAndRoutes()
 	{
+		Time.timeScale = 0;
 		Show("LevelFail", 2);
 		Assert.Equal(210, Find("Retry").guiTexture.pixelInset.width, 3);
 		Run(.25f);

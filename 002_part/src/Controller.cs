@@ -573,6 +573,7 @@ void  ResetJump ()
 					ObjBody.rigidbody.AddForce (new Vector3(MoveDir.x, MoveDir.y+10 , MoveDir.z)*40);
 				}
 				PlayerPrefs.SetInt("LevelScore", PlayerPrefs.GetInt("LevelScore") + CalcScore);
+				CancelInvoke("ResetSCorePop");
 				Invoke("ResetSCorePop",2.1f);
 				ObjBody.gameObject.tag = "ObjNoScore";
 		 	 	AudioSource.PlayClipAtPoint( Resources.Load("HitMuliple") as AudioClip, GameObject.FindWithTag("MainCamera").transform.position);
@@ -597,6 +598,7 @@ void  ResetJump ()
 				ObjBody.rigidbody.AddForce (new Vector3(MoveDir.x, MoveDir.y+6 , MoveDir.z)*Mathf.Round(UnityEngine.Random.Range(50,70)));
 				}
 			PlayerPrefs.SetInt("LevelScore", PlayerPrefs.GetInt("LevelScore") + CalcScore);
+				CancelInvoke("ResetSCorePop");
 				Invoke("ResetSCorePop",2.1f);
 				ObjBody.gameObject.tag = "ObjNoScore";
 			break;
@@ -621,6 +623,7 @@ void  ResetJump ()
 				ObjBody.rigidbody.AddForce (new Vector3(MoveDir.x , MoveDir.y + 20, MoveDir.z)*Mathf.Round(UnityEngine.Random.Range(10,30)));
 				}
 				PlayerPrefs.SetInt("LevelScore", PlayerPrefs.GetInt("LevelScore") + CalcScore);
+				CancelInvoke("ResetSCorePop");
 				Invoke("ResetSCorePop",2.1f);
 				ObjBody.gameObject.tag = "ObjNoScore";
 			break;
@@ -631,8 +634,8 @@ void  ResetJump ()
 			EnemyBlood1.Play();
 			Destroy(ObjBody.gameObject);
 			Health -=5;
-			// The bar width follows health: 100 gives 212 reference px, and 95 gives 201.4.
-			GuiTextureSizer(HealthBar, 2.12f*(Health) , 26f);
+			// The bar width follows health: 100 gives the full 225 reference px, and 95 gives 213.75.
+			GuiTextureSizer(HealthBar, 2.25f*(Health) , 26f);
 			break;
 		case "ObjNoScore":
 			if(ObjBody.rigidbody)
@@ -656,7 +659,7 @@ void  ResetJump ()
 	void  UpdateHealth ()
 	{
 	Health =0;
- 	GuiTextureSizer(HealthBar, 2.12f*(Health) , 26f);
+ 	GuiTextureSizer(HealthBar, 2.25f*(Health) , 26f);
 	}
 		void  OnCollisionStay (   Collision hit  )
 	{

@@ -64,9 +64,6 @@ public class GameManager : MonoBehaviour {
 		PlayerPrefs.SetInt ("Level", CurrentLevel);
 		
 		Controlls = GameObject.Find("Controlls");
-
-		print("ingame ad");
-		OBMENOAdsManager.Instance.ShowAd (GameState.GAME_PLAY);
 	}
 	
 	void Update () {
@@ -92,7 +89,10 @@ public class GameManager : MonoBehaviour {
 		{
 			if(NextButton.GetScreenRect().Contains(Input.mousePosition) && LevelCompleted)
 			{
-				if(CurrentLevel !=15)
+				// The scene is left before the invoked FinishLevel runs, so the unlock is raised here.
+				if(CurrentLevel+1 > PlayerPrefs.GetInt("LevelsUnlocked"))
+					PlayerPrefs.SetInt("LevelsUnlocked", CurrentLevel+1);
+				if(CurrentLevel !=30)
 				{
 					Time.timeScale =1.0f;
 					Application.LoadLevel("LevelComplete");

@@ -239,7 +239,9 @@ public class GameManagerUW : MonoBehaviour {
 
 	void LevelFailed() {
 		print ("calling add in LEVEL FAIL");
-		OBMENOAdsManager.Instance.ShowAd (GameState.LEVEL_FAIL);
+		if (OBMENOAdsManager.Instance) {
+			OBMENOAdsManager.Instance.ShowAd (GameState.LEVEL_FAIL);
+		}
 	}
 	
 

@@ -43,7 +43,7 @@ public class GuiTextureAnimation : MonoBehaviour {
 			Touch t = Input.GetTouch(i);
 			if (t.phase == TouchPhase.Began) {
 			
-	            Vector2 v = (Vector2)Camera.main.ScreenToViewportPoint(Input.mousePosition);
+	            Vector2 v = (Vector2)Camera.main.ScreenToViewportPoint(t.position);
 	            // GUITexture positions are in viewport units from 0 to 1.
 	            _target.transform.position = new Vector3(v.x,v.y,20);
 	            _target.GetComponent<GuiTextureAnimation>().SplashNow();

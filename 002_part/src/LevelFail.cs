@@ -23,6 +23,9 @@ public class LevelFail : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
+		// The level scene may leave timeScale at 0. Invoke, the tweens and RequestToLoad need it
+		// back at 1.
+		Time.timeScale =1.0f;
 		// Each size is in pixels of the 1280×800 layout and is scaled to the real screen by
 		// GuiTextureSizer.
 		GuiTextureSizer(Board, 769, 539);

@@ -179,10 +179,10 @@ public class OBMENOReadXML : OBMENOMoreGames
         else
         {
             Application.LoadLevel("MenuPage");
+            yield break;
         }
         // If the online load failed and the local fallback also failed, xmlDoc may be empty or
-        // null here, and this lookup throws. When there is no connection, LoadLevel is requested
-        // first, and this line still runs before the scene changes.
+        // null here, and this lookup throws.
         gamexmllink = xmlDoc.SelectNodes("gameconfigs/angryshark")[0].Attributes.GetNamedItem("linkto").Value;
         // GetNamedItem returns null when "linkto" is missing, so the .Value above throws before
         // this check can catch it.
@@ -256,12 +256,11 @@ public class OBMENOReadXML : OBMENOMoreGames
             ExitPageURL = xmlDoc.SelectNodes("gameconfigs/mg2")[0].Attributes.GetNamedItem("exitlinkto").Value;
         }
         
-        // The delay is optional. float.Parse uses the current culture, so a value like "2.5" can
-        // fail on devices that use a decimal comma.
+        // The delay is optional. It is written with a decimal point, whatever the device's culture.
         if (xmlDoc.SelectNodes("gameconfigs/AdDelay").Count > 0)
         {
             string timer = xmlDoc.SelectNodes("gameconfigs/AdDelay")[0].Attributes.GetNamedItem("seconds").Value;
-            AdIDs.AdDelayTime = float.Parse(timer);
+            AdIDs.AdDelayTime = float.Parse(timer, System.Globalization.CultureInfo.InvariantCulture);
         }
         // This starts the icon downloads without waiting for them, so the next scene can load
         // before the textures arrive.
@@ -403,6 +402,7 @@ public class OBMENOReadXML : OBMENOMoreGames
 		Texture5url = LevelCompletePopup.thirdIconTextureURL;
 		link5url = LevelCompletePopup.ThirdIconURL;
 		Texture6url = LevelCompletePopup.thirdIcon1TextureURL;
+		link6url = LevelCompletePopup.ThirdIcon1URL;
         WWW www = new WWW(LevelCompletePopup.LeftIconTextureURL);
         yield return www;
         if (www.error == null)
@@ -457,6 +457,7 @@ public class OBMENOReadXML : OBMENOMoreGames
 		Texture5url = LevelFailPopup.thirdIconTextureURL;
 		link5url = LevelFailPopup.ThirdIconURL;
 		Texture6url = LevelFailPopup.thirdIcon1TextureURL;
+		link6url = LevelFailPopup.ThirdIcon1URL;
         WWW www = new WWW(LevelFailPopup.LeftIconTextureURL);
         yield return www;
         if (www.error == null)

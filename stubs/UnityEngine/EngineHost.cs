@@ -185,6 +185,10 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { target = target, method = method, due = Time.time + time, rate = rate });
 		}
+		internal static void CancelInvoke(MonoBehaviour target, string method)
+		{
+			invokes.RemoveAll(i => i.target == target && i.method == method);
+		}
 		static void RunInvokes()
 		{
 			foreach (Invocation i in invokes.ToArray())

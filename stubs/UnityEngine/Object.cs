@@ -183,6 +183,7 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, 0); }
+		public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			EngineHost.AddInvoke(this, methodName, time, repeatRate);
