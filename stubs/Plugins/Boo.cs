@@ -1,4 +1,4 @@
-// Stand-in for the Boo and UnityScript runtime libraries that part 001 (UnityScript turned into C#)
+// Stand-in for the Boo and UnityScript runtime libraries that the scripts made from UnityScript
 // names; Boo.Lang is not served on NuGet.
 namespace Boo.Lang.Runtime
 {
