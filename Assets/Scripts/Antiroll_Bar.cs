@@ -22,27 +22,26 @@ public class Antiroll_Bar : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		WheelHit wheelHit;
-		wheelHit = default(WheelHit);
-		float num = 1f;
-		float num2 = 1f;
+		float travelL = 1f;
+		float travelR = 1f;
 		// The travel ratio is 0 at full compression and 1 at full extension. A wheel in the air
 		// keeps the default of 1, which is treated as fully extended.
-		bool groundHit = WheelL.GetGroundHit(out wheelHit);
-		if (groundHit)
-			num = (-WheelL.transform.InverseTransformPoint(wheelHit.point).y - WheelL.radius) / WheelL.suspensionDistance;
+		bool groundedL = WheelL.GetGroundHit(out wheelHit);
+		if (groundedL)
+			travelL = (-WheelL.transform.InverseTransformPoint(wheelHit.point).y - WheelL.radius) / WheelL.suspensionDistance;
 
-		bool groundHit2 = WheelR.GetGroundHit(out wheelHit);
-		if (groundHit2)
-			num2 = (-WheelR.transform.InverseTransformPoint(wheelHit.point).y - WheelR.radius) / WheelR.suspensionDistance;
+		bool groundedR = WheelR.GetGroundHit(out wheelHit);
+		if (groundedR)
+			travelR = (-WheelR.transform.InverseTransformPoint(wheelHit.point).y - WheelR.radius) / WheelR.suspensionDistance;
 
 		// For example, if the left wheel is at 0.2 and the right at 0.8, with AntiRoll 5000 this
 		// gives -3000. The left wheel is pushed up and the right pushed down.
-		float num3 = (num - num2) * AntiRoll;
-		if (groundHit)
-			rigidbody.AddForceAtPosition(WheelL.transform.up * -num3, WheelL.transform.position);
+		float antiRollForce = (travelL - travelR) * AntiRoll;
+		if (groundedL)
+			rigidbody.AddForceAtPosition(WheelL.transform.up * -antiRollForce, WheelL.transform.position);
 
-		if (groundHit2)
-			rigidbody.AddForceAtPosition(WheelR.transform.up * num3, WheelR.transform.position);
+		if (groundedR)
+			rigidbody.AddForceAtPosition(WheelR.transform.up * antiRollForce, WheelR.transform.position);
 
 	}
 	public virtual void Main()

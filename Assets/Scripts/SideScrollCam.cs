@@ -31,23 +31,21 @@ public class SideScrollCam : MonoBehaviour
 	{
 		if (target != null)
 		{
-			float num = Mathf.SmoothDamp(thisTransform.position.x, target.position.x, ref velocity.x, smoothTime);
-			Vector3 vector = thisTransform.position;
-			vector.x = num;
-			thisTransform.position = vector;
-			if (!(target.position.y < _groundLimit.position.y))
+			Vector3 position = thisTransform.position;
+			position.x = Mathf.SmoothDamp(position.x, target.position.x, ref velocity.x, smoothTime);
+			thisTransform.position = position;
+			if (target.position.y >= _groundLimit.position.y)
 			{
-				float num3 = Mathf.SmoothDamp(thisTransform.position.y, target.position.y, ref velocity.y, smoothTime);
-				Vector3 vector2 = thisTransform.position;
-				vector2.y = num3;
-				thisTransform.position = vector2;
+				position = thisTransform.position;
+				position.y = Mathf.SmoothDamp(position.y, target.position.y, ref velocity.y, smoothTime);
+				thisTransform.position = position;
 			}
 
 		}
 
 		// Any height above -0.03 is snapped back to a fixed y on every frame. This overrides the
 		// vertical follow applied above.
-		if (!(transform.position.y <= -0.03f))
+		if (transform.position.y > -0.03f)
 			transform.position = new Vector3(transform.position.x, 0.007565975f, transform.position.z);
 
 	}

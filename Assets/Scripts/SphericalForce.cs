@@ -37,9 +37,8 @@ public class SphericalForce : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        bool flag = true;
-        if (Active == flag) ActiveForce();
-        else if (OnMouseEvent == flag)
+        if (Active) ActiveForce();
+        else if (OnMouseEvent)
             FunctionOnMouse();
 
     }
@@ -53,40 +52,39 @@ public class SphericalForce : MonoBehaviour
         Transform[] transforms = gameObjects.Select(go => go.transform).ToArray();
 
         int i = 0;
-        float num;
+
+        float distance;
+
         for (; i < transforms.Length; i++)
         {
-            num = Vector3.Distance(transforms[i].transform.position, transform.position);
-            // The test is written as "not greater than", so a target at exactly ForceRange still
-            // counts as inside.
-            if (!(num > ForceRange))
+            distance = Vector3.Distance(transforms[i].position, transform.position);
+            // A target at exactly ForceRange still counts as inside.
+            if (distance <= ForceRange)
             {
-                Vector3 vector = transform.position - transforms[i].position;
-                vector = vector.normalized;
+                Vector3 direction = (transform.position - transforms[i].position).normalized;
                 // A direction is normalized before scaling, so the pull does not grow with
                 // distance. Its size is always ForceSpeed. For example, ForceSpeed 10 gives 10
                 // force units at a distance of 0.1 or of 5.
-                transforms[i].rigidbody.AddForce(vector * ForceSpeed);
+                transforms[i].rigidbody.AddForce(direction * ForceSpeed);
             }
         }
 
         if (!RuntimeServices.EqualityOperator(Cloths, null))
             for (int j = 0; j < Cloths.Length; j++)
             {
-                num = Vector3.Distance(Cloths[j].gameObject.transform.position, transform.position);
-                if (!(num > ForceRange))
+                distance = Vector3.Distance(Cloths[j].transform.position, transform.position);
+                if (distance <= ForceRange)
                 {
-                    Vector3 vector2 = transform.position - Cloths[j].gameObject.transform.position;
-                    vector2 = vector2.normalized;
+                    Vector3 direction = (transform.position - Cloths[j].transform.position).normalized;
                     // A tenth of gravity is subtracted as well as the pull. With the default
                     // gravity of (0, -9.81, 0) and ForceSpeed 1, a cloth directly below the centre
                     // gets (0, 1 + 0.981, 0).
-                    Cloths[j].externalAcceleration = vector2 * ForceSpeed - Physics.gravity / (float)10;
+                    Cloths[j].externalAcceleration = direction * ForceSpeed - Physics.gravity / 10;
                 }
                 else
                 {
                     // A cloth outside the range is cleared; the others keep their pull.
-                    Cloths[j].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
+                    Cloths[j].externalAcceleration = Vector3.zero;
 
                 }
             }
@@ -94,18 +92,16 @@ public class SphericalForce : MonoBehaviour
         if (!RuntimeServices.EqualityOperator(ParticleSystems, null))
             for (int l = 0; l < ParticleSystems.Length; l++)
             {
-                num = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
-                if (!(num > ForceRange))
+                distance = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
+                if (distance <= ForceRange)
                 {
-                    Vector3 vector3 = transform.position - ParticleSystems[l].transform.position;
-                    vector3 = vector3.normalized;
+                    Vector3 direction = (transform.position - ParticleSystems[l].transform.position).normalized;
                     // The velocity is replaced rather than added to, so every frame re-aims the
                     // emitted particles.
-                    ParticleSystems[l].localVelocity = vector3 * ForceSpeed;
+                    ParticleSystems[l].localVelocity = direction * ForceSpeed;
                 }
                 else
-                    if (!(num < ForceRange))
-                    ParticleSystems[l].localVelocity = new Vector3((float)0, (float)0, (float)0);
+                    ParticleSystems[l].localVelocity = Vector3.zero;
 
             }
 
@@ -118,7 +114,7 @@ public class SphericalForce : MonoBehaviour
     {
         Transform[] transforms = null;
         int i;
-        float num;
+        float distance;
         if (Input.GetMouseButton(1))
         {
             GameObject[] gameObjects = GameObject.FindGameObjectsWithTag(ObjectsTagName);
@@ -131,12 +127,11 @@ public class SphericalForce : MonoBehaviour
         {
             for (i = 0; i < transforms.Length; i++)
             {
-                num = Vector3.Distance(transforms[i].transform.position, transform.position);
-                if (!(num > ForceRange))
+                distance = Vector3.Distance(transforms[i].position, transform.position);
+                if (distance <= ForceRange)
                 {
-                    Vector3 vector = transform.position - transforms[i].position;
-                    vector = vector.normalized;
-                    transforms[i].rigidbody.AddForce(vector * ForceSpeed);
+                    Vector3 direction = (transform.position - transforms[i].position).normalized;
+                    transforms[i].rigidbody.AddForce(direction * ForceSpeed);
                 }
             }
         }
@@ -146,12 +141,11 @@ public class SphericalForce : MonoBehaviour
             if (!RuntimeServices.EqualityOperator(Cloths, null))
                 for (int j = 0; j < Cloths.Length; j++)
                 {
-                    num = Vector3.Distance(Cloths[j].gameObject.transform.position, transform.position);
-                    if (!(num > ForceRange))
+                    distance = Vector3.Distance(Cloths[j].transform.position, transform.position);
+                    if (distance <= ForceRange)
                     {
-                        Vector3 vector2 = transform.position - Cloths[j].gameObject.transform.position;
-                        vector2 = vector2.normalized;
-                        Cloths[j].externalAcceleration = vector2 * ForceSpeed - Physics.gravity / (float)10;
+                        Vector3 direction = (transform.position - Cloths[j].transform.position).normalized;
+                        Cloths[j].externalAcceleration = direction * ForceSpeed - Physics.gravity / 10;
                     }
 
                 }
@@ -162,7 +156,7 @@ public class SphericalForce : MonoBehaviour
             // When the button is released, every cloth is zeroed. This branch does not check
             // Cloths for null, unlike the branch above it.
             for (int k = 0; k < Cloths.Length; k++)
-                Cloths[k].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
+                Cloths[k].externalAcceleration = Vector3.zero;
 
         }
 
@@ -171,23 +165,21 @@ public class SphericalForce : MonoBehaviour
             {
                 for (int l = 0; l < ParticleSystems.Length; l++)
                 {
-                    num = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
-                    if (!(num > ForceRange))
+                    distance = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
+                    if (distance <= ForceRange)
                     {
-                        Vector3 vector3 = transform.position - ParticleSystems[l].transform.position;
-                        vector3 = vector3.normalized;
-                        ParticleSystems[l].localVelocity = vector3 * ForceSpeed;
+                        Vector3 direction = (transform.position - ParticleSystems[l].transform.position).normalized;
+                        ParticleSystems[l].localVelocity = direction * ForceSpeed;
                     }
                     else
-                        if (!(num < ForceRange))
-                        ParticleSystems[l].localVelocity = new Vector3((float)0, (float)0, (float)0);
+                        ParticleSystems[l].localVelocity = Vector3.zero;
 
                 }
             }
             else
             {
                 for (int m = 0; m < ParticleSystems.Length; m++)
-                    ParticleSystems[m].localVelocity = new Vector3((float)0, (float)0, (float)0);
+                    ParticleSystems[m].localVelocity = Vector3.zero;
 
             }
 
@@ -198,54 +190,51 @@ public class SphericalForce : MonoBehaviour
     /// </summary>
     public virtual void OnCollisionEnter(Collision collision)
     {
-        bool flag = true;
-        if (OnCollision == flag)
+        if (OnCollision)
         {
             GameObject[] gameObjects = GameObject.FindGameObjectsWithTag(ObjectsTagName);
             Transform[] transforms = gameObjects.Select(go => go.transform).ToArray();
 
             int i = 0;
-            float num;
+
+            float distance;
+
             for (; i < transforms.Length; i++)
             {
-                num = Vector3.Distance(transforms[i].transform.position, transform.position);
-                if (!(num > ForceRange))
+                distance = Vector3.Distance(transforms[i].position, transform.position);
+                if (distance <= ForceRange)
                 {
-                    Vector3 vector = transform.position - transforms[i].position;
-                    vector = vector.normalized;
-                    transforms[i].rigidbody.AddForce(vector * ForceSpeed);
+                    Vector3 direction = (transform.position - transforms[i].position).normalized;
+                    transforms[i].rigidbody.AddForce(direction * ForceSpeed);
                 }
             }
 
             if (!RuntimeServices.EqualityOperator(Cloths, null))
                 for (int j = 0; j < Cloths.Length; j++)
                 {
-                    num = Vector3.Distance(Cloths[j].gameObject.transform.position, transform.position);
-                    if (!(num > ForceRange))
+                    distance = Vector3.Distance(Cloths[j].transform.position, transform.position);
+                    if (distance <= ForceRange)
                     {
-                        Vector3 vector2 = transform.position - Cloths[j].gameObject.transform.position;
-                        vector2 = vector2.normalized;
-                        Cloths[j].externalAcceleration = vector2 * ForceSpeed - Physics.gravity / (float)10;
+                        Vector3 direction = (transform.position - Cloths[j].transform.position).normalized;
+                        Cloths[j].externalAcceleration = direction * ForceSpeed - Physics.gravity / 10;
                     }
                     else
                     {
-                        Cloths[j].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
+                        Cloths[j].externalAcceleration = Vector3.zero;
                     }
                 }
 
             if (!RuntimeServices.EqualityOperator(ParticleSystems, null))
                 for (int l = 0; l < ParticleSystems.Length; l++)
                 {
-                    num = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
-                    if (!(num > ForceRange))
+                    distance = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
+                    if (distance <= ForceRange)
                     {
-                        Vector3 vector3 = transform.position - ParticleSystems[l].transform.position;
-                        vector3 = vector3.normalized;
-                        ParticleSystems[l].localVelocity = vector3 * ForceSpeed;
+                        Vector3 direction = (transform.position - ParticleSystems[l].transform.position).normalized;
+                        ParticleSystems[l].localVelocity = direction * ForceSpeed;
                     }
                     else
-                        if (!(num < ForceRange))
-                        ParticleSystems[l].localVelocity = new Vector3((float)0, (float)0, (float)0);
+                        ParticleSystems[l].localVelocity = Vector3.zero;
 
                 }
 
@@ -258,14 +247,13 @@ public class SphericalForce : MonoBehaviour
     /// </summary>
     public virtual void OnCollisionExit(Collision collision)
     {
-        var flag = true;
-        if (OnCollision == flag)
+        if (OnCollision)
         {
             for (int l = 0; l < ParticleSystems.Length; l++)
-                ParticleSystems[l].localVelocity = new Vector3((float)0, (float)0, (float)0);
+                ParticleSystems[l].localVelocity = Vector3.zero;
 
             for (int i = 0; i < Cloths.Length; i++)
-                Cloths[i].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
+                Cloths[i].externalAcceleration = Vector3.zero;
 
         }
 
@@ -276,22 +264,22 @@ public class SphericalForce : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerStay(Collider other)
     {
-        bool flag = true;
-        if (OnTrigger == flag)
+        if (OnTrigger)
         {
             GameObject[] gameObjects = GameObject.FindGameObjectsWithTag(ObjectsTagName);
             Transform[] transforms = gameObjects.Select(go => go.transform).ToArray();
 
             int i = 0;
-            float num;
+
+            float distance;
+
             for (; i < transforms.Length; i++)
             {
-                num = Vector3.Distance(transforms[i].transform.position, transform.position);
-                if (!(num > ForceRange))
+                distance = Vector3.Distance(transforms[i].position, transform.position);
+                if (distance <= ForceRange)
                 {
-                    Vector3 vector = transform.position - transforms[i].position;
-                    vector = vector.normalized;
-                    transforms[i].rigidbody.AddForce(vector * ForceSpeed);
+                    Vector3 direction = (transform.position - transforms[i].position).normalized;
+                    transforms[i].rigidbody.AddForce(direction * ForceSpeed);
                 }
 
             }
@@ -299,16 +287,15 @@ public class SphericalForce : MonoBehaviour
             if (!RuntimeServices.EqualityOperator(Cloths, null))
                 for (int j = 0; j < Cloths.Length; j++)
                 {
-                    num = Vector3.Distance(Cloths[j].gameObject.transform.position, transform.position);
-                    if (!(num > ForceRange))
+                    distance = Vector3.Distance(Cloths[j].transform.position, transform.position);
+                    if (distance <= ForceRange)
                     {
-                        Vector3 vector2 = transform.position - Cloths[j].gameObject.transform.position;
-                        vector2 = vector2.normalized;
-                        Cloths[j].externalAcceleration = vector2 * ForceSpeed - Physics.gravity / (float)10;
+                        Vector3 direction = (transform.position - Cloths[j].transform.position).normalized;
+                        Cloths[j].externalAcceleration = direction * ForceSpeed - Physics.gravity / 10;
                     }
                     else
                     {
-                        Cloths[j].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
+                        Cloths[j].externalAcceleration = Vector3.zero;
 
                     }
 
@@ -318,16 +305,14 @@ public class SphericalForce : MonoBehaviour
             {
                 for (int l = 0; l < ParticleSystems.Length; l++)
                 {
-                    num = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
-                    if (!(num > ForceRange))
+                    distance = Vector3.Distance(ParticleSystems[l].transform.position, transform.position);
+                    if (distance <= ForceRange)
                     {
-                        Vector3 vector3 = transform.position - ParticleSystems[l].transform.position;
-                        vector3 = vector3.normalized;
-                        ParticleSystems[l].localVelocity = vector3 * ForceSpeed;
+                        Vector3 direction = (transform.position - ParticleSystems[l].transform.position).normalized;
+                        ParticleSystems[l].localVelocity = direction * ForceSpeed;
                     }
                     else
-                        if (!(num < ForceRange))
-                        ParticleSystems[l].localVelocity = new Vector3((float)0, (float)0, (float)0);
+                        ParticleSystems[l].localVelocity = Vector3.zero;
 
                 }
 
@@ -342,14 +327,13 @@ public class SphericalForce : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerExit(Collider other)
     {
-        bool flag = true;
-        if (OnTrigger == flag)
+        if (OnTrigger)
         {
             for (int l = 0; l < ParticleSystems.Length; l++)
-                ParticleSystems[l].localVelocity = new Vector3((float)0, (float)0, (float)0);
+                ParticleSystems[l].localVelocity = Vector3.zero;
 
             for (int i = 0; i < Cloths.Length; i++)
-                Cloths[i].externalAcceleration = new Vector3((float)0, (float)0, (float)0);
+                Cloths[i].externalAcceleration = Vector3.zero;
 
         }
 
@@ -360,9 +344,8 @@ public class SphericalForce : MonoBehaviour
     /// </summary>
     public virtual void OnDrawGizmosSelected()
     {
-        float num = ForceRange;
         Gizmos.color = Color.red;
-        Gizmos.DrawWireSphere(transform.position, num);
+        Gizmos.DrawWireSphere(transform.position, ForceRange);
     }
     public virtual void Main()
     {
