@@ -682,24 +682,24 @@ void  ResetJump ()
  	 /// <summary>
  	 /// StillInWater is true while inside the water-surface trigger and cleared on exit.
  	 /// </summary>
- 	 void  OnTriggerStay (Collider Top1)
+ 	 void  OnTriggerStay (Collider other)
 		 {
-			if(Top1.gameObject.tag =="WaterTop" && !StillInWater )	     
+			if(other.gameObject.tag =="WaterTop" && !StillInWater )	     
 			{
 			   StillInWater = true;
  			}
 		 }
-	 void OnTriggerExit ( Collider Top2  )
+	 void OnTriggerExit ( Collider other  )
 	  {
-	  	 if(Top2.gameObject.tag =="WaterTop"  && StillInWater)
+	  	 if(other.gameObject.tag =="WaterTop"  && StillInWater)
 	  	 {
 		   StillInWater = false;
  		   Debug.Log ("Oncomplete Ground");
 		  }
 	   }
-	 void  OnTriggerEnter ( Collider Top3  )
+	 void  OnTriggerEnter ( Collider other  )
 	 {
-	 	 if(Top3.gameObject.tag =="WaterTop")
+	 	 if(other.gameObject.tag =="WaterTop")
 	  	 {
 		  // The splash-back sound plays only when falling faster than 0.9 units per second.
 		  if( rigidbody.velocity.y < -.9f)

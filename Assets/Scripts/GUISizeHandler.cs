@@ -23,8 +23,8 @@ public class GUISizeHandler : MonoBehaviour {
 		Rect pixelInset = _guiTexture.pixelInset;
 		// Sizes are authored for 1280x800, e.g. a 128 px wide texture on a 1920 px wide screen
 		// becomes 192 px.
-		pixelInset.width = ((float)_guiTexture.texture.width / screenWidth) * (float)Screen.width;
-		pixelInset.height = ((float)_guiTexture.texture.height / screenHeight) * (float)Screen.height;
+		pixelInset.width = (_guiTexture.texture.width / screenWidth) * Screen.width;
+		pixelInset.height = (_guiTexture.texture.height / screenHeight) * Screen.height;
 		
 		_guiTexture.pixelInset = pixelInset;
 		

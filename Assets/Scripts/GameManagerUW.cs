@@ -68,12 +68,12 @@ public class GameManagerUW : MonoBehaviour {
 		_scoreCount.fontSize = Screen.width / 28;
 		_HighestScore.fontSize = Screen.width / 28;
 		_presentScore.fontSize = Screen.width / 28;
-		GuiTextureSizer1 (scorePanel, 179, 51);
-		GuiTextureSizer1 (LifeBar, 80, 320);
-		GuiTextureSizer1 (LifeBar, 80, 320);
-		GuiTextureSizer1(_healthBar,80,320);
+		GuiTextureSizer (scorePanel, 179, 51);
+		GuiTextureSizer (LifeBar, 80, 320);
+		GuiTextureSizer (LifeBar, 80, 320);
+		GuiTextureSizer(_healthBar,80,320);
 		GuiTextureSizer(_joystick);
-		GuiTextureSizer1(JoystickBase,220,220);
+		GuiTextureSizer(JoystickBase,220,220);
 
 	}
 	
@@ -273,7 +273,7 @@ public class GameManagerUW : MonoBehaviour {
 	{
 		GUITextureName.pixelInset = new Rect (0, 0, Screen.width * (GUITextureName.texture.width / GUIPageWidth),Screen.height * (GUITextureName.texture.height / GUIPageHeight));
 	}
-	void GuiTextureSizer1(GUITexture guitextureName,float textureWidth,float textureHeight)
+	void GuiTextureSizer(GUITexture guitextureName,float textureWidth,float textureHeight)
 	{
 		
 		guitextureName.pixelInset = new Rect (0, 0, Screen.width * (textureWidth / GUIPageWidth),Screen.height * (textureHeight / GUIPageHeight));

@@ -57,7 +57,7 @@ public class LevelComplete : MonoBehaviour {
 		}
 	}
 
-	void OnDialogClose1( MNDialogResult result) {
+	void OnUnlockSharksDialogClose( MNDialogResult result) {
 		switch( result ) 
 		{
 		case MNDialogResult.YES:
@@ -116,7 +116,7 @@ public class LevelComplete : MonoBehaviour {
 				MobileNativeDialog dialog = new MobileNativeDialog("Unlock All Shark", "Do you want to Unlock All Shark?");
 				PlayerPrefs.SetInt("SharkLevelPopup",2);
 				print("unlock all sharks");
-				dialog.OnComplete += OnDialogClose1;
+				dialog.OnComplete += OnUnlockSharksDialogClose;
 				
 			}
 		}

@@ -285,18 +285,18 @@ public class OBMENOReadXML : OBMENOMoreGames
         MenuPopup = new AdDetails();
         LevelCompletePopup = new AdDetails();
         LevelFailPopup = new AdDetails();
-        MenuPopup.LeftIconURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("leftlinkto").Value; ;
-        MenuPopup.RightIconURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("rightlinkto").Value; ;
+        MenuPopup.LeftIconURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("leftlinkto").Value;
+        MenuPopup.RightIconURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("rightlinkto").Value;
         MenuPopup.LeftIcon1URL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("left1linkto").Value;
         MenuPopup.RightIcon1URL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("right1linkto").Value;
-        MenuPopup.ThirdIconURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("thirdlinkto").Value; ;
+        MenuPopup.ThirdIconURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("thirdlinkto").Value;
         MenuPopup.ThirdIcon1URL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("third1linkto").Value;
         MenuPopup.LeftIconTextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("lefticonlinkto").Value;
         MenuPopup.RightIconTextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("righticonlinkto").Value;
-        MenuPopup.LeftIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("lefticon1linkto").Value; ;
-        MenuPopup.RightIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("righticon1linkto").Value; ;
-        MenuPopup.thirdIconTextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("thirdiconlinkto").Value; ;
-        MenuPopup.thirdIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("thirdicon1linkto").Value; ;
+        MenuPopup.LeftIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("lefticon1linkto").Value;
+        MenuPopup.RightIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("righticon1linkto").Value;
+        MenuPopup.thirdIconTextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("thirdiconlinkto").Value;
+        MenuPopup.thirdIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("thirdicon1linkto").Value;
         // Each save coroutine writes the same static Texture/link URLs. They run in call order up
         // to their first yield, so the values the last one writes (level fail) are the ones left
         // in place.
@@ -311,10 +311,10 @@ public class OBMENOReadXML : OBMENOMoreGames
         LevelCompletePopup.ThirdIcon1URL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("third1linkto").Value;
         LevelCompletePopup.LeftIconTextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("lefticonlinkto").Value;
         LevelCompletePopup.RightIconTextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("righticonlinkto").Value;
-        LevelCompletePopup.LeftIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("lefticon1linkto").Value; ;
-        LevelCompletePopup.RightIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("righticon1linkto").Value; ;
-        LevelCompletePopup.thirdIconTextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("thirdiconlinkto").Value; ;
-        LevelCompletePopup.thirdIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("thirdicon1linkto").Value; ;
+        LevelCompletePopup.LeftIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("lefticon1linkto").Value;
+        LevelCompletePopup.RightIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("righticon1linkto").Value;
+        LevelCompletePopup.thirdIconTextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("thirdiconlinkto").Value;
+        LevelCompletePopup.thirdIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("thirdicon1linkto").Value;
         StartCoroutine(saveLevelCompleteTextures());
         LevelFailPopup.LeftIconURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("leftlinkto").Value;
         LevelFailPopup.RightIconURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("rightlinkto").Value;
@@ -324,10 +324,10 @@ public class OBMENOReadXML : OBMENOMoreGames
         LevelFailPopup.ThirdIcon1URL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("third1linkto").Value;
         LevelFailPopup.LeftIconTextureURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("lefticonlinkto").Value;
         LevelFailPopup.RightIconTextureURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("righticonlinkto").Value;
-        LevelFailPopup.LeftIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("lefticon1linkto").Value; ;
-        LevelFailPopup.RightIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("righticon1linkto").Value; ;
-        LevelFailPopup.thirdIconTextureURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("thirdiconlinkto").Value; ;
-        LevelFailPopup.thirdIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("thirdicon1linkto").Value; ;
+        LevelFailPopup.LeftIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("lefticon1linkto").Value;
+        LevelFailPopup.RightIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("righticon1linkto").Value;
+        LevelFailPopup.thirdIconTextureURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("thirdiconlinkto").Value;
+        LevelFailPopup.thirdIcon1TextureURL = xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("thirdicon1linkto").Value;
         StartCoroutine(saveLevelFailTextures());
     }
 
@@ -721,8 +721,8 @@ public class OBMENOReadXML : OBMENOMoreGames
         AdIDs.Admob_ID = xmlDocument.SelectNodes("adsetup/AdmobID")[0].InnerText;
         AdIDs.AppodealKey = xmlDocument.SelectNodes("adsetup/AppodealKey")[0].InnerText;
         AdIDs.XML_Url = xmlDocument.SelectNodes("adsetup/XmlUrl")[0].InnerText;
-        AdIDs.Backup_XML_Url = xmlDocument.SelectNodes("adsetup/BackUpXmlUrl")[0].InnerText; ;
-        AdIDs.Resources_XML_FileName = xmlDocument.SelectNodes("adsetup/LocalXmlFileName")[0].InnerText;;
+        AdIDs.Backup_XML_Url = xmlDocument.SelectNodes("adsetup/BackUpXmlUrl")[0].InnerText;
+        AdIDs.Resources_XML_FileName = xmlDocument.SelectNodes("adsetup/LocalXmlFileName")[0].InnerText;
         AdIDs.Xml_ID = int.Parse(xmlDocument.SelectNodes("adsetup/XmlID")[0].InnerText);
         AdIDs.IsPortraitGame = bool.Parse(xmlDocument.SelectNodes("adsetup/IsPortraitGame")[0].InnerText);
         AdIDs.NextLevel = xmlDocument.SelectNodes("adsetup/NextLevel")[0].InnerText;
