@@ -5,7 +5,7 @@ using System.Xml;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17-18: the start-up ad config loader and its settings.
+// The start-up ad config loader and its settings.
 public class ConfigTests : SceneTest
 {
 	static readonly string resources = Path.Combine(Application.dataPath, "Resources");

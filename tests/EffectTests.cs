@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 19-20: UI and effect scripts.
+// UI and effect scripts.
 public class EffectTests : SceneTest
 {
 	class Receiver : MonoBehaviour

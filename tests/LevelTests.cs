@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-8: the level scene.
+// The level scene.
 public class LevelTests : SceneTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12-13: the level select and the home menu.
+// The level select and the home menu.
 public class MenuTests : SceneTest
 {
 	[Fact]

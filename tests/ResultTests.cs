@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 9-11: the result screens.
+// The result screens.
 public class ResultTests : SceneTest
 {
 	static void Show(string screen, int level)

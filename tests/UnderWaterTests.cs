@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14-16: the endless underwater mode.
+// The endless underwater mode.
 public class UnderWaterTests : SceneTest
 {
 	static GameManagerUW Dive()

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 21-23: part 001 (UnityScript turned into C#).
-public class PartOneTests : SceneTest
+// The scripts made from UnityScript: the anti-roll bar, the side-scroll camera and the spherical force.
+public class UnityScriptTests : SceneTest
 {
 	static WheelCollider Wheel(GameObject body, float x)
 	{
